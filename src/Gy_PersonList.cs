@@ -116,7 +116,7 @@ namespace ZENLEREX.Client.Rs
                     DataSet myQueryCondition = null;
 					// A false return from Execute leaves the grid and count unchanged, with no
 					// message shown here.
-					if(InDataSet!=null&&StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref myQueryCondition))
+					if(InDataSet!=null&&StaticVariable.sZENLEREXWebService.Execute(InDataSet,out myQueryCondition))
 					{
 						QueryReturnTable =myQueryCondition.Tables[this.QueryReturnTableName];
 						if (QueryReturnTable!=null)
@@ -182,7 +182,7 @@ namespace ZENLEREX.Client.Rs
 					}
 					else return;
                     DataSet myQueryCondition = null;
-					if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref myQueryCondition))
+					if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,out myQueryCondition))
 					{
 						QueryReturnTable =myQueryCondition.Tables[this.QueryReturnTableName];
 						if (QueryReturnTable!=null)
