@@ -118,16 +118,19 @@ namespace ZENLEREX.Client.Rs.Tests
 		}
 
 		/// <summary>
-		/// From a timer: runs Act on the next open form of type T (a modal dialog, say) once it is shown.
+		/// From a timer: runs Act on the next open form of type T (a modal dialog, say) once it is shown and no message box is.
 		/// </summary>
 		public static void When<T>(Action<T> Act) where T : Form
 		{
+			int Seen = 0;
 			System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer { Interval = 50 };
 			Timers.Add(Timer);
 			Timer.Tick += (s, e) =>
 			{
 				T Dialog = Application.OpenForms.OfType<T>().LastOrDefault(d => d.Visible);
-				if (Dialog == null)
+				//both on two ticks running, so that a form still in its Load is not taken
+				Seen = Dialog == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm") ? 0 : Seen + 1;
+				if (Seen < 2)
 					return;
 				Timer.Stop();
 				Act(Dialog);
