@@ -19,8 +19,7 @@ namespace ZENLEREX.Client.Rs.Tests
 		private static void Archives(string PersonCode, Action<Gy_PersonAssArchivesList> Act)
 		{
 			Gy_PersonList List = Ui.OpenList();
-			GridQuery Grid = Ui.Grid(List);
-			Grid.Row = Enumerable.Range(1, Grid.Rows.Count - 1).First(i => (string)Grid[i, "PersonCode"] == PersonCode);
+			Ui.Pick(List, PersonCode);
 			Ui.Click(List, "BrowseButton");
 			Ui.When<Gy_PersonAssArchivesList>(Archive =>
 			{

@@ -16,8 +16,7 @@ namespace ZENLEREX.Client.Rs.Tests
 		/// </summary>
 		private static string[] Show<T>(Gy_PersonList List, string PersonCode, string Button, string Column) where T : FrmList
 		{
-			GridQuery Grid = Ui.Grid(List);
-			Grid.Row = Enumerable.Range(1, Grid.Rows.Count - 1).First(i => (string)Grid[i, "PersonCode"] == PersonCode);
+			Ui.Pick(List, PersonCode);
 			string[] Shown = null;
 			Ui.When<T>(History =>
 			{

@@ -21,8 +21,7 @@ namespace ZENLEREX.Client.Rs.Tests
 		/// </summary>
 		private static Gy_PersonEdit Open(Gy_PersonList List, string PersonCode, string Button)
 		{
-			GridQuery Grid = Ui.Grid(List);
-			Grid.Row = Enumerable.Range(1, Grid.Rows.Count - 1).First(i => (string)Grid[i, "PersonCode"] == PersonCode);
+			Ui.Pick(List, PersonCode);
 			Ui.Click(List, Button);
 			Ui.Pump();
 			return Ui.Open<Gy_PersonEdit>();

@@ -92,6 +92,15 @@ namespace ZENLEREX.Client.Rs.Tests
 		}
 
 		/// <summary>
+		/// Puts the list's cursor on the person.
+		/// </summary>
+		public static void Pick(Gy_PersonList List, string PersonCode)
+		{
+			GridQuery Rows = Grid(List);
+			Rows.Row = Enumerable.Range(1, Rows.Rows.Count - 1).First(i => (string)Rows[i, "PersonCode"] == PersonCode);
+		}
+
+		/// <summary>
 		/// Clicks the toolbar button with that Tag.
 		/// </summary>
 		public static void Click(Form f, string Tag)
