@@ -60,20 +60,19 @@ namespace ZENLEREX.Win.Frm
 		/// <summary>
 		/// 发送请求并以返回表填充表格；表中新增或修改的行随即显示在表格中。
 		/// </summary>
-		protected bool ExecuteQuery(DataSet InDataSet)
+		protected void ExecuteQuery(DataSet InDataSet)
 		{
 			DataSet OutDataSet;
 			if (!StaticVariable.sZENLEREXWebService.Execute(InDataSet, out OutDataSet))
 			{
 				MessageWindow.Show(OutDataSet.Tables[StaticVariable.ExceptionTableName].Rows[0][StaticVariable.AboutTextName].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return false;
+				return;
 			}
 			QueryReturnTable = OutDataSet.Tables[QueryReturnTableName];
 			QueryReturnTable.RowChanged += new DataRowChangeEventHandler(QueryReturnTable_RowChanged);
 			if (gridQuery1.IFColsChanged)
 				gridQuery1.StylesInitialize();
 			gridQuery1.DataInitialize(QueryReturnTable);
-			return true;
 		}
 
 		private void QueryReturnTable_RowChanged(object sender, DataRowChangeEventArgs e)
