@@ -280,6 +280,8 @@ namespace ZENLEREX.Client.Rs
 
 		private void Row_RowDeleting(object sender, DataRowChangeEventArgs e)
 		{
+			CommonProcess myprocess=new CommonProcess();
+			myprocess.DeleteQueryGridRow(gridQuery1,this.BrowseRowQueryCondition,e);
 		}
 
 		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)

@@ -98,6 +98,14 @@ namespace C1.Win.C1FlexGrid
 		}
 		#endregion
 
+		#region 方法
+		// Takes out row index; the rows below it move up.
+		public void Remove(int index)
+		{
+			grid.RemoveRow(index);
+		}
+		#endregion
+
 		#region 内部方法
 		internal void SetCount(int n)
 		{
@@ -305,6 +313,17 @@ namespace C1.Win.C1FlexGrid
 			rows.SetCount(nr);
 			cols.SetCount(nc);
 			Sanitize();
+		}
+
+		internal void RemoveRow(int r)
+		{
+			for (int i = r; i < rows.Count - 1; i++)
+			{
+				for (int c = 0; c < cols.Count; c++)
+					cells[i, c] = cells[i + 1, c];
+			}
+			rows.Items.RemoveAt(r);
+			Redim(rows.Count, cols.Count);
 		}
 
 		internal static void Fit<T>(List<T> items, int n, Func<T> make)

@@ -97,9 +97,14 @@ namespace ZENLEREX.Client.Rs.Tests
 		{
 			Ui.Run(() => Archives("001", Archive =>
 			{
-				Edit(Archive, () => Ui.Click(Archive, "BrowseButton"), Form => Assert.False(Ui.Find<Button>(Form, "SaveButton").Enabled));
+				Edit(Archive, () => Ui.Click(Archive, "BrowseButton"), Form =>
+				{
+					Assert.False(Ui.Find<Button>(Form, "SaveButton").Enabled);
+					Assert.Equal("FrmCommonlyInput---浏览", Form.Text);
+				});
 				Edit(Archive, () => Ui.Key(Archive, Keys.F3), Form =>
 				{
+					Assert.Equal("FrmCommonlyInput---修改", Form.Text);
 					Ui.Find<MyInputText>(Form, "Major").Text = "机械";
 					Save(Form);
 					Assert.False(Form.Visible);

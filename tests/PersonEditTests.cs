@@ -125,7 +125,9 @@ namespace ZENLEREX.Client.Rs.Tests
 				Assert.True(Input(Edit, "PersonName").ReadOnly);
 				Edit.Close();
 				Edit = Open(List, "003", "BrowseButton");
+				Assert.Equal("FrmBill---浏览", Edit.Text);
 				Ui.Key(Edit, Keys.F3);
+				Assert.Equal("FrmBill---修改", Edit.Text);
 				Assert.True(Input(Edit, "PersonCode").ReadOnly);
 				Assert.False(Input(Edit, "PersonName").ReadOnly);
 				Assert.True(Input(Edit, "ChangeTypeCode").ReadOnly);
@@ -209,6 +211,7 @@ namespace ZENLEREX.Client.Rs.Tests
 				Ui.Answer(DialogResult.Yes);
 				Ui.Click(Edit, "DelButton");
 				Assert.Equal("赵六", Input(Edit, "PersonName").Text);
+				Assert.Equal(new[] { "李四", null, "赵六" }, new[] { "002", "003", "004" }.Select(c => GridName(List, c)));
 				Edit.Close();
 				TreeView Tree = Ui.Find<TreeView>(List, "treeView1");
 				Tree.SelectedNode = Tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "人力资源部");
@@ -219,6 +222,13 @@ namespace ZENLEREX.Client.Rs.Tests
 				Ui.Answer();
 				Ui.Click(Edit, "DelButton");
 				Assert.Equal(new[] { "是否删除当前职员档案？", "是否删除当前职员档案？", "是否删除当前职员档案？", "当前无可操作的职员档案！" }, Ui.Messages);
+				Edit.Close();
+				Ui.When<Gy_PersonQC>(Dialog => Ui.Find<Button>(Dialog, "OkButton1").PerformClick());
+				Ui.Click(List, "QueryButton");
+				Edit = Open(List, "001", "BrowseButton");
+				Ui.Answer(DialogResult.Yes);
+				Ui.Click(Edit, "DelButton");
+				Assert.Equal(new[] { null, "李四" }, new[] { "001", "002" }.Select(c => GridName(List, c)));
 			});
 		}
 

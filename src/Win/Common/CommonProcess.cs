@@ -52,20 +52,36 @@ namespace ZENLEREX.Win.Common
 		/// </summary>
 		public void UpdateQueryGridRow(GridQuery Grid, DataTable QueryCondition, DataRowChangeEventArgs e)
 		{
+			int Row = QueryGridRowIndex(Grid, QueryCondition, e);
+			if (Row >= 0)
+				Grid.SetRowData(Row, e.Row);
+		}
+
+		/// <summary>
+		/// 删除关键列中为被删除行关键值的表格行。
+		/// </summary>
+		public void DeleteQueryGridRow(GridQuery Grid, DataTable QueryCondition, DataRowChangeEventArgs e)
+		{
+			int Row = QueryGridRowIndex(Grid, QueryCondition, e);
+			if (Row >= 0)
+				Grid.Rows.Remove(Row);
+		}
+
+		//关键列中为该行关键值的表格行，没有时为 -1
+		private int QueryGridRowIndex(GridQuery Grid, DataTable QueryCondition, DataRowChangeEventArgs e)
+		{
 			if (QueryCondition == null || QueryCondition.Rows.Count == 0)
-				return;
+				return -1;
 			string KeyName = QueryCondition.Rows[0]["Name"].ToString();
 			if (!e.Row.Table.Columns.Contains(KeyName))
-				return;
+				return -1;
 			string KeyValue = e.Row[KeyName].ToString().Trim();
 			for (int i = Grid.Rows.Fixed; i < Grid.Rows.Count; i++)
 			{
 				if (Convert.ToString(Grid[i, KeyName]).Trim() == KeyValue)
-				{
-					Grid.SetRowData(i, e.Row);
-					return;
-				}
+					return i;
 			}
+			return -1;
 		}
 		#endregion
 	}

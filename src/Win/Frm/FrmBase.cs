@@ -49,7 +49,8 @@ namespace ZENLEREX.Win.Frm
 		//布局编码 (InputControlsStyles 的 StylesCode)
 		public string InputControlsStylesCode { get; set; } = "";
 
-		public bool StateExplain { get; set; }
+		//标题 "---" 之后是否写出工作状态
+		public bool StateExplain { get; set; } = true;
 
 		//取值与赋值的输入控件 (MyInputText、InputCheckBox、InputComboBox)，Tag 为其布局行
 		protected List<Control> InputControls { get; private set; }

@@ -58,7 +58,7 @@ namespace ZENLEREX.Win.Frm
 		}
 
 		/// <summary>
-		/// 发送请求并以返回表填充表格；表中新增或修改的行随即显示在表格中。
+		/// 发送请求并以返回表填充表格；表中新增、修改或删除的行随即显示在表格中。
 		/// </summary>
 		protected void ExecuteQuery(DataSet InDataSet)
 		{
@@ -70,6 +70,7 @@ namespace ZENLEREX.Win.Frm
 			}
 			QueryReturnTable = OutDataSet.Tables[QueryReturnTableName];
 			QueryReturnTable.RowChanged += new DataRowChangeEventHandler(QueryReturnTable_RowChanged);
+			QueryReturnTable.RowDeleting += new DataRowChangeEventHandler(QueryReturnTable_RowDeleting);
 			if (gridQuery1.IFColsChanged)
 				gridQuery1.StylesInitialize();
 			gridQuery1.DataInitialize(QueryReturnTable);
@@ -85,6 +86,11 @@ namespace ZENLEREX.Win.Frm
 				gridQuery1.Rows[gridQuery1.Rows.Count - 1].Height = gridQuery1.DataRowHeigth;
 				gridQuery1.SetRowData(gridQuery1.Rows.Count - 1, e.Row);
 			}
+		}
+
+		private void QueryReturnTable_RowDeleting(object sender, DataRowChangeEventArgs e)
+		{
+			new CommonProcess().DeleteQueryGridRow(gridQuery1, BrowseRowQueryCondition, e);
 		}
 		#endregion
 	}

@@ -44,6 +44,11 @@ namespace ZENLEREX.Win.Frm
 			set
 			{
 				_OperationState = value;
+				if (StateExplain)
+				{
+					int i = Text.IndexOf("---");
+					Text = (i < 0 ? Text : Text.Substring(0, i)) + "---" + new string[] { "新增", "修改", "浏览" }[value];
+				}
 				if (InputControls.Count > 0)
 					ApplyOperationState();
 				if (OperationStateChange != null)
