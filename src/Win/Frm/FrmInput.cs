@@ -83,7 +83,7 @@ namespace ZENLEREX.Win.Frm
 			if (QueryCondition == null)
 				QueryCondition = new CreatorQueryConditionTable().Creator();
 			if (QueryCondition.Rows.Count == 0)
-				QueryCondition.Rows.Add(QueryConditionObjectCode, Value);
+				QueryCondition.Rows.Add();
 			QueryCondition.Rows[0]["Name"] = QueryConditionObjectCode;
 			QueryCondition.Rows[0]["Value"] = Value;
 		}

@@ -49,8 +49,8 @@ namespace ZENLEREX.Win.Frm
 				return;
 			}
 			int Row = gridQuery1.Row;
+			//表格行随结果表的 RowDeleting 去掉
 			QueryReturnTable.Rows.RemoveAt(Row - gridQuery1.Rows.Fixed);
-			gridQuery1.DataInitialize(QueryReturnTable);
 			gridQuery1.Row = Row;
 		}
 		#endregion
