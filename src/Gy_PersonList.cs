@@ -39,7 +39,7 @@ namespace ZENLEREX.Client.Rs
 			//设定浏览行数据。
 			UpdateBrowseRowQueryCondition();
 			Gy_PersonEdit	DataInputForm = new Gy_PersonEdit();
-			DataInputForm.QueryCondition = this.BrowseRowQueryCondition;
+			DataInputForm.QueryCondition = this.BrowseRowQueryCondition.Copy();
 			DataInputForm.QueryData = this.QueryReturnTable;
 			// OperationState 0 opens the editor on an empty new record; it shares the result table
 			// so a saved row can be added to the grid through Row_Changed.
@@ -64,11 +64,11 @@ namespace ZENLEREX.Client.Rs
 			if (this.gridQuery1.Rows.Count == this.gridQuery1.Rows.Fixed || gridQuery1.Row == this.gridQuery1.Rows.Fixed-1) return;
 			//设定浏览行数据。
 			UpdateBrowseRowQueryCondition();
-			// The edit form gets the browse-row condition and the whole result table so it can
+			// The edit form gets a copy of the browse-row condition and the whole result table so it can
 			// move between records; OperationState is 2 for browse and 0 for a copy.
 			Gy_PersonEdit	DataInputForm = new Gy_PersonEdit();
 			DataInputForm.Copy=Copy;
-			DataInputForm.QueryCondition = this.BrowseRowQueryCondition;
+			DataInputForm.QueryCondition = this.BrowseRowQueryCondition.Copy();
 			DataInputForm.OperationState = OperationState;
 			DataInputForm.QueryData = this.QueryReturnTable;
 			if (this.MdiParent != null)

@@ -208,6 +208,8 @@ namespace ZENLEREX.Client.Rs.Tests
 				Ui.Answer(DialogResult.No);
 				Ui.Click(Edit, "DelButton");
 				Assert.Equal("王五", Input(Edit, "PersonName").Text);
+				//the list's cursor moving on while the form is open does not change the form's person
+				Open(List, "002", "BrowseButton").Close();
 				Ui.Answer(DialogResult.Yes);
 				Ui.Click(Edit, "DelButton");
 				Assert.Equal("赵六", Input(Edit, "PersonName").Text);
